@@ -290,6 +290,15 @@ namespace telmeren.OpenGL
 
         public void Translate(Point P)
         {
+            for (int i = 0; i < _countRows; i++)
+                for (int j = 0; j < _countCols; j++)
+                {
+                    _xValues[i, j] += P.X;
+                    _yValues[i, j] += P.Y;
+                    _zValues[i, j] += P.Z;
+                }
+
+            _CalcBoundingBox();
         }
 
         public Point Origin
@@ -302,6 +311,7 @@ namespace telmeren.OpenGL
             }
             set
             {
+                Translate(value - Origin);
             }
         }
 

@@ -55,16 +55,15 @@ namespace telmeren.OpenGL.Mesh
                         float.TryParse(splitLine[4], NumberStyles.Float, provider, out float z);
                         face.Normal = new Math.Vector(x, y, z);
                         // Skips the "outer loop" line. The next line read is the first "vertex"
-                        // line, and "outer" is removed from it, which has no effect there.
+                        // line, and the keyword is removed from it.
                         readFile.ReadLine();
                         readLine = readFile.ReadLine();
-                        readLine = readLine.Replace("outer", string.Empty);
+                        readLine = readLine.Replace("vertex", string.Empty);
                         readLine = readLine.TrimStart();
                         splitLine = readLine.Split(' ');
                         for (int StJ = 0; StJ < 3; StJ++)
                         {
-                            // On the first pass splitLine[0] is still the "vertex" keyword, so v1
-                            // fails to parse and becomes 0. Later passes read the line that was
+                            // The first pass reads the line trimmed above, later passes the line
                             // trimmed at the end of the previous pass.
                             float.TryParse(splitLine[0], NumberStyles.Float, provider, out float v1);
                             float.TryParse(splitLine[1], NumberStyles.Float, provider, out float v2);
@@ -199,7 +198,7 @@ namespace telmeren.OpenGL.Mesh
                         face.Normal = new Math.Vector(x, y, z);
                         readFile.ReadLine();
                         readLine = readFile.ReadLine();
-                        readLine = readLine.Replace("outer", string.Empty);
+                        readLine = readLine.Replace("vertex", string.Empty);
                         readLine = readLine.TrimStart();
                         splitLine = readLine.Split(' ');
                         for (int StJ = 0; StJ < 3; StJ++)
@@ -317,7 +316,7 @@ namespace telmeren.OpenGL.Mesh
                 return _Faces;
             }
         }
-        public Color Color {
+        public override Color Color {
             get {
                 return _Material.Color; 
             }

@@ -1,0 +1,25 @@
+using System.Drawing;
+namespace telmeren.OpenGL
+{
+    /// <summary>
+    /// Surface appearance of an object: its colour.
+    /// </summary>
+    public class Material
+    {
+        private Color _Color = Color.LightGray;
+        public Material()
+        {
+        }
+        public Color Color
+        {
+            get
+            {
+                return _Color;
+            }
+            set
+            {
+                _Color = value;
+            }
+        }
+    }
+}
