@@ -6,7 +6,7 @@ namespace telmeren.OpenGL
     /// </summary>
     public class Material
     {
-        private Color _Color = Color.LightGray;
+        private Color _Color = Color.Gray;
         public Material()
         {
         }

@@ -50,6 +50,7 @@ namespace telmeren.OpenGL.Tests
             Assert.Equal(new Point(0.05f, -0.25f, 1), mesh.Faces[1].V2);
             Assert.Equal(new Point(0, 0, -1), mesh.Faces[1].V3.Normal);
             Assert.Same(first, first.V1.Faces[0]);
+            Assert.Equal(new Point(-5, -5, 0), Triangle().Faces[0].V1);
         }
 
         [Fact]
