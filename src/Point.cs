@@ -103,14 +103,14 @@ namespace telmeren.OpenGL
         }
         public override bool Equals(object obj)
         {
-            return this == (Point)obj;
+            return obj is Point && this == (Point)obj;
         }
         /// <summary>
-        /// Always throws, so Point cannot be used as a key in hashed collections.
+        /// Made from the coordinates, so points that are equal hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            throw new Exception("Unable to compute hash code");
+            return x.GetHashCode() ^ y.GetHashCode() * 31 ^ z.GetHashCode() * 961;
         }
         public override string ToString()
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using OpenTK.Graphics.OpenGL;
 using telmeren.Drawing;
 using telmeren.OpenGL.Mesh;
 using telmeren.OpenGL.Objects;
@@ -106,6 +107,17 @@ namespace telmeren.OpenGL.Tests
             AssertDraws(new Patches(px, py, pz), -5, 2);
             AssertDraws(new Plane(new Point(-5, -5, 0), new Point(5, -5, 0), new Point(5, 5, 0), new Point(-5, 5, 0)), 2, 2);
             AssertDraws(sphere, 1, 1);
+
+            using (GLWindow window = new GLWindow())
+            {
+                // Added up, the sphere covers a point inside its outline twice: in front and behind.
+                GL.Enable(EnableCap.Blend);
+                GL.BlendFunc(BlendingFactorSrc.One, BlendingFactorDest.One);
+                sphere.Color = Color.FromArgb(16, 0, 0);
+                sphere.Draw();
+                Assert.Equal(Color.FromArgb(32, 0, 0), window.Pixel(1, 0.5f));
+                Assert.Equal(Color.FromArgb(32, 0, 0), window.Pixel(-1, -1.5f));
+            }
         }
 
         private static void AssertDraws(Objects.Object drawable, float x, float y)

@@ -51,14 +51,19 @@ namespace telmeren.OpenGL.Tests
             Assert.Equal(new Point(0, 0, -1), mesh.Faces[1].V3.Normal);
             Assert.Same(first, first.V1.Faces[0]);
             Assert.Equal(new Point(-5, -5, 0), Triangle().Faces[0].V1);
+            // Throws while the mesh still holds the file open.
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
-        public void BinaryStreamIsRead()
+        public void BinaryStreamAndFileAreRead()
         {
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
-            writer.Write(new byte[80]);
+            // A header that starts with "solid" and holds bytes that are not ASCII.
+            byte[] header = new byte[80];
+            Encoding.UTF8.GetBytes("solid Müller ©").CopyTo(header, 0);
+            writer.Write(header);
             writer.Write(1);
             foreach (float f in new float[] { 1, 0, 0, 0, 10, 20, 0, -30, 40, 50, 60, 70 })
             {
@@ -66,14 +71,19 @@ namespace telmeren.OpenGL.Tests
             }
             writer.Write((ushort)0);
             stream.Position = 0;
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, stream.ToArray());
 
-            TriangleMesh mesh = new TriangleMesh(stream);
-
-            Assert.Single(mesh.Faces);
-            Assert.Equal(3, mesh.Vertices.Count);
-            Assert.Equal(new Point(0, 1, 2), mesh.Faces[0].V1);
-            Assert.Equal(new Point(5, 6, 7), mesh.Faces[0].V3);
-            Assert.Equal(new Point(1, 0, 0), mesh.Faces[0].V2.Normal);
+            foreach (TriangleMesh mesh in new TriangleMesh[] { new TriangleMesh(stream), new TriangleMesh(path) })
+            {
+                Assert.Single(mesh.Faces);
+                Assert.Equal(3, mesh.Vertices.Count);
+                Assert.Equal(new Point(0, 1, 2), mesh.Faces[0].V1);
+                Assert.Equal(new Point(5, 6, 7), mesh.Faces[0].V3);
+                Assert.Equal(new Point(1, 0, 0), mesh.Faces[0].V2.Normal);
+            }
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            File.Delete(path);
         }
     }
 }

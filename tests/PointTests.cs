@@ -40,6 +40,7 @@ namespace telmeren.OpenGL.Tests
         {
             Vertex v = new Vertex(1, 2, 3);
             Assert.Throws<Exception>(() => v.Normal);
+            Assert.Equal(new Point(1, 2, 3), new Vertex(v));
             v.Normal = new Vector(0, 0, 1);
             Assert.Equal(1f, v.Normal.Z);
         }

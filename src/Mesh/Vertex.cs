@@ -25,7 +25,7 @@ namespace telmeren.OpenGL.Mesh
         {
             // Shares the face list and the normal object with V rather than copying them.
             _Faces = V.Faces;
-            _Normal = V.Normal;
+            _Normal = V._Normal;
         }
         public Math.Vector Normal
         {
@@ -80,7 +80,7 @@ namespace telmeren.OpenGL.Mesh
             return new Vertex(U.X / a, U.Y / a, U.Z / a);
         }
         /// <summary>
-        /// Exact float comparison. Null operands throw, and Equals throws on a non-Vertex.
+        /// Exact float comparison. Null operands throw; Equals is false for a non-Vertex.
         /// </summary>
         public static bool operator ==(Vertex U, Vertex V)
         {
@@ -92,7 +92,7 @@ namespace telmeren.OpenGL.Mesh
         }
         public override bool Equals(object obj)
         {
-            return this == (Vertex)obj;
+            return obj is Vertex && this == (Vertex)obj;
         }
         public override int GetHashCode()
         {

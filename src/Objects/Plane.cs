@@ -57,10 +57,8 @@ namespace telmeren.OpenGL.Objects
 
             GL.Vertex3(_P4.X, _P4.Y, _P4.Z);
             GL.Vertex3(_P1.X, _P1.Y, _P1.Z);
-            // Called before End, where GL ignores it, so line smoothing stays enabled after the
-            // draw.
-            GL.Disable(EnableCap.LineSmooth);
             GL.End();
+            GL.Disable(EnableCap.LineSmooth);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace telmeren.OpenGL.Objects
             // in between would be carried into later drawing.
             GL.Translate(_Point.X, _Point.Y, _Point.Z);
             GL.Color4(System.Drawing.Color.FromArgb(255, Color));
-            GL.Begin(PrimitiveType.QuadStrip);
+            GL.Begin(PrimitiveType.Quads);
             float u = 0;
             while (u <= (System.Math.PI * 2))
             {
