@@ -310,7 +310,7 @@ namespace telmeren.OpenGL.Mesh
         /// </summary>
         private static bool _IsBinary(Stream stream)
         {
-            if (!stream.CanSeek || stream.Length < 84)
+            if (!stream.CanSeek)
             {
                 return false;
             }
