@@ -72,32 +72,32 @@ namespace telmeren.OpenGL
         {
             int i, j;
 
-            float minZ = float.MaxValue;
-            float maxZ = float.MinValue;
-            float minY = float.MaxValue;
-            float maxY = float.MinValue;
             float minX = float.MaxValue;
             float maxX = float.MinValue;
+            float minY = float.MaxValue;
+            float maxY = float.MinValue;
+            float minZ = float.MaxValue;
+            float maxZ = float.MinValue;
 
 
             for (i = 0; i < _countRows; i++)
                 for (j = 0; j < _countCols; j++)
                 {
 
-                    if (_xValues[i, j] > maxZ) maxZ = _xValues[i, j];
-                    if (_xValues[i, j] < minZ) minZ = _xValues[i, j];
+                    if (_xValues[i, j] > maxX) maxX = _xValues[i, j];
+                    if (_xValues[i, j] < minX) minX = _xValues[i, j];
 
                     if (_yValues[i, j] > maxY) maxY = _yValues[i, j];
                     if (_yValues[i, j] < minY) minY = _yValues[i, j];
 
-                    if (_zValues[i, j] > maxX) maxX = _zValues[i, j];
-                    if (_zValues[i, j] < minX) minX = _zValues[i, j];
+                    if (_zValues[i, j] > maxZ) maxZ = _zValues[i, j];
+                    if (_zValues[i, j] < minZ) minZ = _zValues[i, j];
                 }
 
 
-            _boundingBox = new BoundingBox(maxZ, minZ,
+            _boundingBox = new BoundingBox(maxX, minX,
                                             maxY, minY,
-                                            maxX, minX);
+                                            maxZ, minZ);
 
 
         }
