@@ -1,6 +1,5 @@
 using OpenTK.Graphics.OpenGL;
 using System;
-using telmeren.OpenGL.Math;
 
 namespace telmeren.OpenGL
 {
@@ -64,13 +63,10 @@ namespace telmeren.OpenGL
 
             GL.PushMatrix();
 
-            Point3D pt = new Point3D(0, 0, 50);
-            Point3D pt2 = new Point3D(0, 50, 50);
-
             // A fourth component of 0 makes this a directional light shining from the direction
             // (0, 0, 50), not a point light.
-            float[] p1 = { (float)pt.X, (float)pt.Y, (float)pt.Z, 0 };  // Specify Light 0
-            float[] p2 = { (float)pt2.X, (float)pt2.Y, (float)pt2.Z, 0 };  // Specify Light 1
+            float[] p1 = { 0, 0, 50, 0 };  // Specify Light 0
+            float[] p2 = { 0, 50, 50, 0 };  // Specify Light 1
 
             float[] amb1 = {0.7f, 0.7f, 0.7f, 0.7f,};  // Specify Light 0 Ambience
             float[] amb2 = { 0.4f, 0.4f, 0.4f, 0.4f};  // Specify Light 1 Ambience

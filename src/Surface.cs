@@ -109,7 +109,7 @@ namespace telmeren.OpenGL
         /// </summary>
         public void Draw()
         {
-            /// Translate bounding box to the center becore drawing
+            // Translate bounding box to the center before drawing
             GL.Translate(-_boundingBox.Center.X,
                                -_boundingBox.Center.Y,
                                -_boundingBox.Center.Z);
@@ -173,12 +173,11 @@ namespace telmeren.OpenGL
                 }
 
                 System.Drawing.Color c = System.Drawing.Color.Black;
-                pt = null;
 
 
                 // Width scales with skip, so the Dense setting (skip 2) gives 0.2 and Coarse (skip
                 // 8) gives 0.8.
-                GL.LineWidth(((float)skip) / 10f);
+                GL.LineWidth(skip / 10f);
                 GL.Begin(PrimitiveType.Lines);
                 GL.Color3(c.R / 255.0, c.G / 255.0, c.B / 255.0);
 

@@ -24,7 +24,6 @@ namespace telmeren.OpenGL.Objects
             // Dimensions are taken from _X only.
             int w = _X.GetLength(0);
             int h = _X.GetLength(1);
-            p = null;
             GL.LineWidth(0.05f);
             GL.Color3(Color);
             GL.Begin(PrimitiveType.Lines);
