@@ -32,8 +32,7 @@ namespace telmeren.OpenGL.Mesh
             // loading.
             _Vertices = new List<Vertex>(585000);
             _Faces = new List<Face>(150000);
-            string readLine = string.Empty;
-            readLine = readFile.ReadLine();
+            string readLine = readFile.ReadLine();
             // The check is case-insensitive and looks anywhere in the first line. Binary files
             // whose header happens to contain "solid" are told apart by their length.
             if (readLine.ToLower().Contains("solid") && !_IsBinary(readFile.BaseStream))
@@ -61,7 +60,7 @@ namespace telmeren.OpenGL.Mesh
                         readLine = readLine.Replace("vertex", string.Empty);
                         readLine = readLine.TrimStart();
                         splitLine = readLine.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        for (int StJ = 0; StJ < 3; StJ++)
+                        for (int i = 0; i < 3; i++)
                         {
                             // The first pass reads the line trimmed above, later passes the line
                             // trimmed at the end of the previous pass.
@@ -73,7 +72,7 @@ namespace telmeren.OpenGL.Mesh
                             face.Vertices.Add(v);
                             v.Normal = new Math.Vector(face.Normal);
                             _Vertices.Add(v);
-                            switch (StJ)
+                            switch (i)
                             {
                                 case 0:
                                     face.V1 = v;
@@ -100,7 +99,7 @@ namespace telmeren.OpenGL.Mesh
             }
             else
             {
-                //mesh is encoded in binary, create the feature polygon
+                //mesh is encoded in binary
                 readFile.Close();
                 // Open the file for reading.
                 BinaryReader br = new BinaryReader(File.OpenRead(fileName));
@@ -148,7 +147,7 @@ namespace telmeren.OpenGL.Mesh
                         }
                     }
 
-                    // Signature. ASCII: (no reason to save this value, but we read it for the seek)
+                    // Attribute byte count (no reason to save this value, but we read it for the seek)
                     br.ReadUInt16();
                     _Faces.Add(face);
                 }
@@ -180,8 +179,7 @@ namespace telmeren.OpenGL.Mesh
             StreamReader readFile = new StreamReader(stream);
             _Vertices = new List<Vertex>(585000);
             _Faces = new List<Face>(150000);
-            string readLine = string.Empty;
-            readLine = readFile.ReadLine();
+            string readLine = readFile.ReadLine();
             // Same first-line test as the file constructor.
             if (readLine.ToLower().Contains("solid") && !_IsBinary(stream))
             {
@@ -203,7 +201,7 @@ namespace telmeren.OpenGL.Mesh
                         readLine = readLine.Replace("vertex", string.Empty);
                         readLine = readLine.TrimStart();
                         splitLine = readLine.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        for (int StJ = 0; StJ < 3; StJ++)
+                        for (int i = 0; i < 3; i++)
                         {
                             float.TryParse(splitLine[0], NumberStyles.Float, provider, out float v1);
                             float.TryParse(splitLine[1], NumberStyles.Float, provider, out float v2);
@@ -213,7 +211,7 @@ namespace telmeren.OpenGL.Mesh
                             face.Vertices.Add(v);
                             v.Normal = new Math.Vector(face.Normal);
                             _Vertices.Add(v);
-                            switch (StJ)
+                            switch (i)
                             {
                                 case 0:
                                     face.V1 = v;
@@ -236,7 +234,7 @@ namespace telmeren.OpenGL.Mesh
             }
             else
             {
-                //mesh is encoded in binary, create the feature polygon
+                //mesh is encoded in binary
                 readFile.BaseStream.Position = 0;
                 // Reads from the same stream the StreamReader wrapped, starting at offset 0.
                 BinaryReader br = new BinaryReader(stream);
@@ -282,7 +280,7 @@ namespace telmeren.OpenGL.Mesh
                         }
                     }
 
-                    // Signature. ASCII: (no reason to save this value, but we read it for the seek)
+                    // Attribute byte count (no reason to save this value, but we read it for the seek)
                     br.ReadUInt16();
                     _Faces.Add(face);
                 }
